@@ -78,7 +78,7 @@ public class CacheUtils
         }
     }
 
-    public static void saveScore(OfflinePlayer[] list)
+    public static void saveScore(params OfflinePlayer[] list)
     {
         if (list == null || list.Length < 1)
         {
