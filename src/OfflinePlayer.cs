@@ -418,12 +418,6 @@ public class OfflinePlayer : MonoBehaviour
 
         isLockWinLabel = true;
 
-        // A loss also goes through plusTotalWon, the same call used by win.
-        if (!isBot)
-        {
-            CacheUtils.plusTotalWon();
-        }
-
         winLabel.enabled = true;
         winLabel.color = Color.yellow;
         winLabel.text = "-" + plus;
