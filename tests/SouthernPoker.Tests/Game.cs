@@ -33,7 +33,9 @@ public abstract class TableTest
         SPConstant.RESUME = false;
         SPConstant.isAdsTop = false;
         SPConstant.IMG_POKER = null;
-        SPConstant.BotThingkingTime = 1f;
+        // A resumed bot lead must not play while the human's hand is still re-sorted after its deal
+        // (1.6 s): each re-sort clears the table's play list, the bot's one included.
+        SPConstant.BotThingkingTime = 2f;
         UnityEngine.Random.InitState(7);
     }
 
