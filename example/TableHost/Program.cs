@@ -62,17 +62,17 @@ public static class Program
             case "":
                 return null;
             case "play":
-                return tap(scene.playButton, table.playButtonClick);
+                return tap(scene.playButton, command, table.playButtonClick);
             case "pass":
-                return tap(scene.passButton, table.passButtonClick);
+                return tap(scene.passButton, command, table.passButtonClick);
             case "xam":
-                return tap(scene.xamReportButton, table.xamReportButtonClick);
+                return tap(scene.xamReportButton, command, table.xamReportButtonClick);
             case "confirm":
-                return tap(scene.xamReportConfirmButton, table.xamReportConfirmButtonClick);
+                return tap(scene.xamReportConfirmButton, command, table.xamReportConfirmButtonClick);
             case "noxam":
-                return tap(scene.noXamButton, table.noXamButtonClick);
+                return tap(scene.noXamButton, command, table.noXamButtonClick);
             case "leaderboard":
-                return tap(scene.leaderBoardButton, table.OnLeaderBoardClick);
+                return tap(scene.leaderBoardButton, command, table.OnLeaderBoardClick);
             case "sound":
                 table.toggleVolume();
                 return null;
@@ -98,11 +98,11 @@ public static class Program
         return "Not a command or a card of your hand: " + command;
     }
 
-    private static string tap(UIButton button, Action click)
+    private static string tap(UIButton button, string command, Action click)
     {
         if (!button.gameObject.activeSelf || !button.isEnabled)
         {
-            return "The " + button.name + " is not shown or not enabled now.";
+            return "The " + command + " button is not shown or not enabled now.";
         }
         click();
         return null;
