@@ -100,12 +100,13 @@ public class OfflineBaseTable : MonoBehaviour
         actor = firstWin;
         if (actor == null)
         {
+            CardCompare compare = new CardCompare();
             OfflineCard lowest = null;
             foreach (OfflinePlayer player in hasTurnPlayers)
             {
                 foreach (OfflineCard card in player.getCardList())
                 {
-                    if (lowest == null || new CardCompare().Compare(card, lowest) < 0)
+                    if (lowest == null || compare.Compare(card, lowest) < 0)
                     {
                         lowest = card;
                         actor = player;

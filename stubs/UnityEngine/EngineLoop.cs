@@ -23,7 +23,7 @@ namespace UnityEngine
         internal static KeyCode? keyDown;
 
         public static double time { get; private set; }
-        public static int frame { get; private set; }
+        private static int frame;
 
         // The level that Application.LoadLevelAsync last asked for, or null.
         public static string requestedLevel { get; internal set; }

@@ -23,11 +23,6 @@ namespace UnityEngine
         {
             get { return new Vector3(1, 1, 1); }
         }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ", " + z + ")";
-        }
     }
 
     public struct Color
@@ -62,19 +57,15 @@ namespace UnityEngine
     {
     }
 
-    // There is no renderer: the particle system only keeps whether it plays.
+    // There is no renderer: the particle system shows nothing.
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
 
         public void Clear(bool withChildren)
