@@ -149,7 +149,8 @@ public static class Program
         return sprite.gameObject.activeSelf ? text : "";
     }
 
-    private static string cards(UIGrid grid)
+    // The codes of the cards that a grid shows.
+    public static string cards(UIGrid grid)
     {
         List<string> codes = new List<string>();
         foreach (Transform t in grid.GetChildList())

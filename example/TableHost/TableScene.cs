@@ -115,17 +115,24 @@ public class TableScene
         return o.AddComponent<T>();
     }
 
-    private static void wire(object target, string field, object value)
+    private static void wire(object target, string name, object value)
+    {
+        field(target, name).SetValue(target, value);
+    }
+
+    /// <summary>
+    /// A script's field by name, private ones and those of its base classes included.
+    /// </summary>
+    public static FieldInfo field(object target, string name)
     {
         for (Type type = target.GetType(); type != null; type = type.BaseType)
         {
-            FieldInfo f = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            FieldInfo f = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
             if (f != null)
             {
-                f.SetValue(target, value);
-                return;
+                return f;
             }
         }
-        throw new MissingFieldException(target.GetType().Name, field);
+        throw new MissingFieldException(target.GetType().Name, name);
     }
 }

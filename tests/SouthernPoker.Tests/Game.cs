@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using SouthernPoker;
@@ -91,16 +90,6 @@ public abstract class TableTest
         return codes;
     }
 
-    protected static string Pot(UIGrid grid)
-    {
-        List<string> codes = new List<string>();
-        foreach (Transform t in grid.GetChildList())
-        {
-            codes.Add(t.GetComponent<OfflineCard>().toCacheString());
-        }
-        return string.Join(" ", codes);
-    }
-
     protected static int[] Scores(TableScene scene)
     {
         return Array.ConvertAll(scene.seats, s => s.player.score);
@@ -108,15 +97,7 @@ public abstract class TableTest
 
     protected static T Get<T>(object target, string field)
     {
-        for (Type type = target.GetType(); type != null; type = type.BaseType)
-        {
-            FieldInfo f = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                return (T)f.GetValue(target);
-            }
-        }
-        throw new MissingFieldException(field);
+        return (T)TableScene.field(target, field).GetValue(target);
     }
 
     /// <summary>

@@ -78,21 +78,21 @@ public class TableTests : TableTest
         Send(scene, "noxam");
 
         Assert.True(scene.seats[1].baoXamSprite.gameObject.activeSelf);
-        Assert.Contains(Pot(scene.potTemp), new[] { "3c 4c 5c 6c 7c 8c", "Ks Kc Kd Kh" });
+        Assert.Contains(Program.cards(scene.potTemp), new[] { "3c 4c 5c 6c 7c 8c", "Ks Kc Kd Kh" });
     }
 
     [Fact]
     public void PassedPlayersAreSkippedUntilPlayReturnsToTheLastPlayer()
     {
         TableScene scene = Resume("0,P0,False,5s-6h-7d-9s-Tc@1,P1,False,5d-6c@2,P2,False,3h-4s@3,P3,False,3c-4d-8c-Ks", "P3", null, "P3");
-        Assert.Equal("3c", Pot(scene.potTemp));
+        Assert.Equal("3c", Program.cards(scene.potTemp));
 
         Send(scene, "pass");
 
         // P1 played 5d, P2 passed, P3 8c; the human and P2, having passed, were skipped, and P1
         // passed: P3 leads a new cycle.
-        Assert.Equal("4d", Pot(scene.potTemp));
-        Assert.Equal("", Pot(scene.pot));
+        Assert.Equal("4d", Program.cards(scene.potTemp));
+        Assert.Equal("", Program.cards(scene.pot));
         Assert.All(scene.seats, s => Assert.False(s.passIcon.gameObject.activeSelf));
         Assert.True(scene.seats[3].bao1Sprite.gameObject.activeSelf);
         Assert.Equal(5, scene.seats[0].player.getCardList().Count);
@@ -143,7 +143,7 @@ public class TableTests : TableTest
         Assert.NotEqual("", PlayerPrefs.GetString("p1-info"));
         scene.seats[2].player.score = 12;
         string before = Seats(scene);
-        string pot = Pot(scene.potTemp);
+        string pot = Program.cards(scene.potTemp);
         string actor = scene.table.getActor().getNickName();
 
         Send(scene, "back");
@@ -154,7 +154,7 @@ public class TableTests : TableTest
         SPConstant.RESUME = true;
         TableScene resumed = Open();
         Assert.Equal(before, Seats(resumed));
-        Assert.Equal(pot, Pot(resumed.potTemp));
+        Assert.Equal(pot, Program.cards(resumed.potTemp));
         Assert.Equal(actor, resumed.table.getActor().getNickName());
     }
 
@@ -247,7 +247,7 @@ public class TableTests : TableTest
         Send(scene, "play");
 
         // All three bots answered within one thinking time.
-        Assert.Equal("Ks", Pot(scene.potTemp));
+        Assert.Equal("Ks", Program.cards(scene.potTemp));
         Assert.True(EngineLoop.time - start < 5);
     }
 }

@@ -56,7 +56,7 @@ public class TurnTests : TableTest
         // Nobody beats the two: P3 leads a new cycle and the human is asked again.
         Assert.Equal(2, scene.seats[0].player.getCardList().Count);
         Assert.Equal(scene.seats[0].player, scene.table.getActor());
-        Assert.Equal("3d", Pot(scene.potTemp));
+        Assert.Equal("3d", Program.cards(scene.potTemp));
     }
 
     [Fact]
@@ -68,7 +68,7 @@ public class TurnTests : TableTest
 
         Send(scene, "7s", "play");
 
-        Assert.Equal("9s 9c 9d 9h", Pot(scene.potTemp));
+        Assert.Equal("9s 9c 9d 9h", Program.cards(scene.potTemp));
         Assert.Equal(new[] { 7 - 10, 10, 0, -7 }, Scores(scene));
     }
 
@@ -78,7 +78,7 @@ public class TurnTests : TableTest
         PlayerPrefs.SetInt("total_ak_deuce", 7);
         TableScene scene = Resume("0,P0,False,3c-5h@1,P1,False,8s-8c-8d-8h-5c@2,P2,False,3h-4s@3,P3,False,3d-4h", "P1", "0,2h", "P0");
 
-        Assert.Equal("8s 8c 8d 8h", Pot(scene.potTemp));
+        Assert.Equal("8s 8c 8d 8h", Program.cards(scene.potTemp));
         Assert.Equal(new[] { -7, 7, 0, 0 }, Scores(scene));
     }
 }
