@@ -146,6 +146,7 @@ public class CacheUtils
             else
             {
                 Debug.Log("EvalueResult is null for caching");
+                PlayerPrefs.DeleteKey(EVALUE);
             }
             if (hasFocusPlayer != null)
             {
