@@ -149,13 +149,37 @@ public class TableTests : TableTest
         Send(scene, "back");
         Assert.Equal("MainMenu", EngineLoop.requestedLevel);
 
-        EngineLoop.Clear();
-        OfflineBaseTable.listPlayer.Clear();
-        SPConstant.RESUME = true;
-        TableScene resumed = Open();
+        TableScene resumed = Reopen();
         Assert.Equal(before, Seats(resumed));
         Assert.Equal(pot, Program.cards(resumed.potTemp));
         Assert.Equal(actor, resumed.table.getActor().getNickName());
+    }
+
+    [Fact]
+    public void ResumingAfterACycleWasWonBringsBackAnEmptyPot()
+    {
+        TableScene scene = Resume("0,P0,False,2s-5h-9c@1,P1,False,3c-4d@2,P2,False,3h-4s@3,P3,False,3d-4h", "P0", null, "P0");
+        Send(scene, "noxam", "2s", "play");
+        Assert.Equal("", Program.cards(scene.potTemp));
+        Send(scene, "back");
+
+        TableScene resumed = Reopen();
+        Assert.Equal("", Program.cards(resumed.potTemp));
+        Send(resumed, "noxam", "5h");
+        Assert.True(resumed.playButton.isEnabled);
+        Send(resumed, "play");
+        // Nobody beats the five either: it went to the pot and the human leads again.
+        Assert.Equal(new[] { "9c" }, Codes(resumed.seats[0].player.getCardList()));
+        Assert.Equal(resumed.seats[0].player, resumed.table.getActor());
+    }
+
+    // Opens the saved round again, as the menu's Continue does after the table was left.
+    private static TableScene Reopen()
+    {
+        EngineLoop.Clear();
+        OfflineBaseTable.listPlayer.Clear();
+        SPConstant.RESUME = true;
+        return Open();
     }
 
     // The seats and the human hand as the screen shows them.
