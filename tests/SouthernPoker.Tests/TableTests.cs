@@ -40,7 +40,9 @@ public class TableTests : TableTest
 
         Assert.Equal(new[] { -20, -20, 60, -20 }, Scores(scene));
         Assert.All(scene.seats, s => Assert.Equal(10, s.player.getCardList().Count));
-        Assert.Equal(scene.seats[2].player, scene.table.getActor());
+        // No winner is kept from an instant win: the holder of the new deal's lowest card leads.
+        OfflineCard lowest = scene.seats.SelectMany(s => s.player.getCardList()).OrderBy(c => c, new CardCompare()).First();
+        Assert.Contains(lowest, scene.table.getActor().getCardList());
     }
 
     [Fact]
