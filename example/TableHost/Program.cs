@@ -136,6 +136,7 @@ public static class Program
                 buttons.Add(names[i] + (shown[i].isEnabled ? "" : " (disabled)"));
             }
         }
+        buttons.Add(mark(scene.volumeOn, "sound on") + mark(scene.volumeOff, "sound off"));
         s.Append("Buttons: " + string.Join(", ", buttons));
         if (scene.gameOverLabel.enabled)
         {
