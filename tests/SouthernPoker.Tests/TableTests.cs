@@ -29,7 +29,7 @@ public class TableTests : TableTest
         Assert.True(scene.xamReportButton.gameObject.activeSelf);
         Assert.True(scene.noXamButton.gameObject.activeSelf);
         // The first round is led by the holder of the lowest card.
-        OfflineCard lowest = all.OrderBy(c => c, new CardCompare()).First();
+        OfflineCard lowest = Lowest(all);
         Assert.Contains(lowest, scene.table.getActor().getCardList());
     }
 
@@ -41,7 +41,7 @@ public class TableTests : TableTest
         Assert.Equal(new[] { -20, -20, 60, -20 }, Scores(scene));
         Assert.All(scene.seats, s => Assert.Equal(10, s.player.getCardList().Count));
         // No winner is kept from an instant win: the holder of the new deal's lowest card leads.
-        OfflineCard lowest = scene.seats.SelectMany(s => s.player.getCardList()).OrderBy(c => c, new CardCompare()).First();
+        OfflineCard lowest = Lowest(scene.seats.SelectMany(s => s.player.getCardList()));
         Assert.Contains(lowest, scene.table.getActor().getCardList());
     }
 
@@ -140,7 +140,7 @@ public class TableTests : TableTest
     {
         TableScene scene = Open();
         Send(scene, "noxam");
-        OfflineCard lowest = scene.seats[0].player.getCardList().OrderBy(c => c, new CardCompare()).First();
+        OfflineCard lowest = Lowest(scene.seats[0].player.getCardList());
         Send(scene, lowest.toCacheString(), "play");
         Assert.NotEqual("", PlayerPrefs.GetString("p1-info"));
         scene.seats[2].player.score = 12;
@@ -182,6 +182,11 @@ public class TableTests : TableTest
         OfflineBaseTable.listPlayer.Clear();
         SPConstant.RESUME = true;
         return Open();
+    }
+
+    private static OfflineCard Lowest(IEnumerable<OfflineCard> cards)
+    {
+        return cards.OrderBy(c => c, new CardCompare()).First();
     }
 
     // The seats and the human hand as the screen shows them.
