@@ -59,18 +59,8 @@ public class TableScene
         wire(s.table, "potObject", s.pot.gameObject);
         wire(s.table, "potTempUIGrid", s.potTemp);
         wire(s.table, "activePlayer", players);
-        wire(s.table, "gameOverLabel", s.gameOverLabel);
         wire(s.table, "scoreBoard", new GameObject("ScoreBoard"));
-        wire(s.table, "playButton", s.playButton);
-        wire(s.table, "passButton", s.passButton);
-        wire(s.table, "xamReportButton", s.xamReportButton);
-        wire(s.table, "xamReportConfirmButton", s.xamReportConfirmButton);
-        wire(s.table, "noXamButton", s.noXamButton);
-        wire(s.table, "leaderBoardButton", s.leaderBoardButton);
-        wire(s.table, "backToMenuButton", s.backToMenuButton);
-        wire(s.table, "volumeOn", s.volumeOn);
-        wire(s.table, "volumeOff", s.volumeOff);
-        wire(s.table, "firework", s.firework);
+        wireSame(s.table, s, "gameOverLabel", "playButton", "passButton", "xamReportButton", "xamReportConfirmButton", "noXamButton", "leaderBoardButton", "backToMenuButton", "volumeOn", "volumeOff", "firework");
         wire(s.table, "AppTopBanner", s.appTopBanner);
         wire(s.table, "AppBottomBanner", s.appBottomBanner);
         wire(s.table, "fireworkSound", new AudioClip { name = "firework" });
@@ -98,10 +88,7 @@ public class TableScene
         seat.faultCardSprite = make<UISprite>("FaultCard", t, false);
         seat.baoXamSprite = make<UISprite>("BaoXam", t, false);
         seat.bao1Sprite = make<UISprite>("Bao1", t, false);
-        foreach (string field in new[] { "labelNickName", "winLabel", "passIcon", "fireIcon", "faultCardSprite", "baoXamSprite", "bao1Sprite" })
-        {
-            wire(seat.player, field, typeof(Seat).GetField(field).GetValue(seat));
-        }
+        wireSame(seat.player, seat, "labelNickName", "winLabel", "passIcon", "fireIcon", "faultCardSprite", "baoXamSprite", "bao1Sprite");
         wire(seat.player, "table", table);
         seats[i] = seat;
         return seat.player;
@@ -118,6 +105,15 @@ public class TableScene
     private static void wire(object target, string name, object value)
     {
         field(target, name).SetValue(target, value);
+    }
+
+    // Wires each named field of the script to what this scene keeps under the same name.
+    private static void wireSame(object target, object source, params string[] names)
+    {
+        foreach (string name in names)
+        {
+            wire(target, name, source.GetType().GetField(name).GetValue(source));
+        }
     }
 
     /// <summary>
