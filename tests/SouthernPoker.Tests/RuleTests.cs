@@ -13,10 +13,11 @@ public class RuleTests : TableTest
 
         Assert.Equal(new[] { "Qs", "Qh", "Qc", "Qd", "2s" }, Codes(FakeCards.getListCards(deck, "Qs,Qh,Qc,Qd,2s")));
         Assert.All(FakeCards.getListCards(deck, "Qs,2s"), Assert.Null);
+        Assert.NotEmpty(BestCards.deal(new OfflineDeck(new GameObject("Deck").AddComponent<OfflineTable>()), ""));
+        // The preset is drawn at random; the cards already dealt are skipped, so it may be empty.
         List<OfflineCard> best = BestCards.deal(deck, "");
-        Assert.NotEmpty(best);
         Assert.Equal(best.Count, best.Distinct().Count());
-        Assert.DoesNotContain(best, c => c.toCacheString() == "Qs");
+        Assert.DoesNotContain(best, c => "Qs Qh Qc Qd 2s".Contains(c.toCacheString()));
 
         deck.shuffle();
         List<OfflineCard> all = new List<OfflineCard>();
