@@ -55,7 +55,7 @@ public class FakeBotExecutes
         } else {
 			_cardFake = getCardFake(new List<OfflineCard>(listMaxCard), totalCard, true);
 		}
-		if(_cardFake != null) {
+		if(_cardFake != null && _cardFake.Count > 0) {
 			// The found combination must fit within the size being played.
 			if(_cardFake.Count <= totalCard) {
 				foreach (OfflineCard card in _cardFake) {
@@ -70,7 +70,7 @@ public class FakeBotExecutes
 				int total = actor.getCardList().Count - _cardFake.Count;
                 List<OfflineCard> _cardTemp = new List<OfflineCard>(_cardFake);
 				for (int i = 0; i < total; i++) {
-					int index = UnityEngine.Random.Range(0, listRemain.Count-1);
+					int index = UnityEngine.Random.Range(0, listRemain.Count);
 					_cardTemp.Add(listRemain[index]);
 					listRemain.RemoveAt(index);
 				}
@@ -92,7 +92,7 @@ public class FakeBotExecutes
 						}
 						_cardTemp = new List<OfflineCard>();
 						for (int i = 0; i < total; i++) {
-							int index = UnityEngine.Random.Range(0, listRemain.Count-1);
+							int index = UnityEngine.Random.Range(0, listRemain.Count);
 							_cardTemp.Add(listRemain[index]);
 							listRemain.RemoveAt(index);
 						}
@@ -140,7 +140,7 @@ public class FakeBotExecutes
 		}
 		OfflineCard card = sortedCards[0];
 		int valueEquale = card.getRank();
-		for (int i = 1; i < total; i++) {
+		for (int i = 0; i < total; i++) {
 			card = sortedCards[i];
 			// Rank 12 cards always break a run, so no set of them is ever returned.
 			if(card.getRank() == valueEquale && card.getRank() != 12) {

@@ -49,7 +49,7 @@ public class FakeCards
 			MakeListCards();
 		}
 		// A non-empty _str replaces the random pick.
-		string _temp = cardListAll[UnityEngine.Random.Range(0, cardListAll.Count-1)];
+		string _temp = cardListAll[UnityEngine.Random.Range(0, cardListAll.Count)];
 		if(_str != string.Empty) {
 			_temp = _str;
 		}

@@ -515,7 +515,9 @@ public class HandEvaluator
     /// </summary>
     public static List<OfflineCard> checkForWinST(List<OfflineCard> sortedCards)
     {
-        sortedCards.Sort(new CardCompareA2());
+        // findStraight runs forward in rank order, so a straight topped by an ace is found only
+        // before the A2 sort moves the ace to the front.
+        sortedCards.Sort(new CardCompare());
 
         // sanh rong
         List<OfflineCard> list = findStraight(sortedCards);
@@ -524,6 +526,8 @@ public class HandEvaluator
             Debug.Log("check win: sanh rong");
             return list;
         }
+
+        sortedCards.Sort(new CardCompareA2());
 
         list = findStraightA2(sortedCards);
         if (list != null && list.Count >= 10)

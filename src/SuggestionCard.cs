@@ -82,10 +82,10 @@ public class SuggestionCard
 
 			if(list.Count == 0)
 			{
-				// Only a run of three pairs may be answered with four of a kind.
+				// Only a run of three pairs may be answered with four of a kind, of any rank.
 				if(evalueResult.getSimpleCards().Length/2 == 3)
 				{
-					list = getOnOfKind(sortedCards, cardSelected, rankHighest, suitHighest, 4);
+					list = getOnOfKind(sortedCards, cardSelected, -1, -1, 4);
 				}
 			}
         }
@@ -235,8 +235,8 @@ public class SuggestionCard
                     if (currentCard.getRank() == pre)
                     {
                         // A duplicate rank at the top replaces the last card, trying a higher suit
-                        // against the target.
-                        if (result.Count == n)
+                        // against the target; the selected card replaces its rank anywhere.
+                        if (result.Count == n || currentCard == cardSelected)
                         {
                             result[result.Count - 1] = currentCard;
                         }
@@ -308,10 +308,9 @@ public class SuggestionCard
                         }
                         else
                         {
-                            // Restarts from the current card so a later set of the same rank can
-                            // still be tried.
-                            list.Clear();
-                            list.Add(card);
+                            // Drops the first card so a later set of the same rank can still be
+                            // tried.
+                            list.RemoveAt(0);
                             preRank = card.getRank();
                         }
                     }

@@ -80,6 +80,7 @@ public class RuleTests : TableTest
     [InlineData("3s,3c,3d,6s,6c,6d,9s,9c,9d,Kh", 9)]
     [InlineData("3s,3c,5d,5h,7s,7c,9d,9h,Js,Jc", 10)]
     [InlineData("3s,4c,6d,8h,9c,Jd,Qh,Ks,Ac,5h", 0)]
+    [InlineData("5s,6c,7d,8h,9s,Tc,Jd,Qh,Ks,Ac", 10)]
     public void InstantWinsAtTheDeal(string hand, int winning)
     {
         List<OfflineCard> win = HandEvaluator.checkForWinST(Cards(hand));
@@ -92,6 +93,8 @@ public class RuleTests : TableTest
     [InlineData("3s,3c,4d,4h,5s,5c,9d", "4d", "0,2s", "3s 3c 4d 4h 5s 5c")]
     [InlineData("6s,7h,8c,Qd", "7h", "4,3s-4c-5d", "6s 7h 8c")]
     [InlineData("6s,7h,8c,Qd", "Qd", "4,3s-4c-5d", "")]
+    [InlineData("5s,6s,6h,7c,Qd", "6h", "4,3s-4c-5d", "5s 6h 7c")]
+    [InlineData("4s,4c,4d,4h,9c", "4h", "5,5s-5c-6d-6h-7s-7c", "4s 4c 4d 4h")]
     public void SuggestionsHoldTheSelectedCardAndAnswerThePot(string hand, string selected, string pot, string suggested)
     {
         List<OfflineCard> cards = Cards(hand);
@@ -139,5 +142,15 @@ public class RuleTests : TableTest
         Assert.Equal(before.ToHashSet(), after.ToHashSet());
         Assert.Equal(30, after.Count);
         Assert.All(scene.seats.Skip(1), s => Assert.Null(HandEvaluator.checkForWinST(new List<OfflineCard>(s.player.getCardList()))));
+
+        // Three pooled cards hold no four of a kind: nothing is found and no hand changes.
+        before = Cards("Kd,8c,4h");
+        for (int i = 1; i < 4; i++)
+        {
+            scene.seats[i].player.getCardList().Clear();
+            scene.seats[i].player.getCardList().Add(before[i - 1]);
+        }
+        Assert.Empty(FakeBotExecutes.randomHighCard(Cards("2s"), true, actor));
+        Assert.Equal(before, scene.seats.Skip(1).SelectMany(s => s.player.getCardList()));
     }
 }
