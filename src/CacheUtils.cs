@@ -33,11 +33,9 @@ public class CacheUtils
         PlayerPrefs.SetInt(TOTAL_WON, PlayerPrefs.GetInt(TOTAL_WON, 0) + 1);
     }
 
-    public static int getEvalue()
+    public static string getEvalue()
     {
-        // This reads the literal key "EVALUE", not the EVALUE constant, so it does not see what
-        // save writes under that constant.
-        return PlayerPrefs.GetInt("EVALUE", 0);
+        return PlayerPrefs.GetString(EVALUE);
     }
 
     public static int getWon()
@@ -243,8 +241,8 @@ public class CacheUtils
                 player.setNickName(nickname);
                 player.IsPassTurn = bool.Parse(playerValue[2].Trim());
 
-                // A player saved with no cards gives one empty code, and strCard[0] throws on it.
-                string[] cards = playerValue[3].Trim().Split('-');
+                // A player saved with no cards gives one empty code, which is skipped.
+                string[] cards = playerValue[3].Trim().Split(new char[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
                 Debug.Log("deal from cache - " + nickname + " | player.score: " + player.score);
                 foreach (string strCard in cards)
                 {

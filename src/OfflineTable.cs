@@ -992,7 +992,7 @@ public class OfflineTable : OfflineBaseTable
                     foreach (OfflineCard card in winList)
                     {
                         card.showCard(true);
-                        actor.removeCard(card, goToPotClip);
+                        player.removeCard(card, goToPotClip);
                         yield return new WaitForSeconds(0.1f);
                         potTempUIGrid.AddChild(card.transform);
                         sortedCards.Remove(card);
@@ -1031,9 +1031,9 @@ public class OfflineTable : OfflineBaseTable
             noXamButton.gameObject.SetActive(true);
         }
         isNextTurn = false;
-        // A resumed game where a bot is to move skips the Xam choice and starts the bot turn at
-        // once.
-        if (isLoadcached && actor.isBot)
+        // A resumed game where a bot, or a player left with no cards, is to move skips the Xam
+        // choice and starts the turn at once; with no cards that turn ends the round.
+        if (isLoadcached && (actor.isBot || actor.getCardList().Count == 0))
         {
             xamReportButton.gameObject.SetActive(false);
             noXamButton.gameObject.SetActive(false);

@@ -158,6 +158,15 @@ public class TableTests : TableTest
     }
 
     [Fact]
+    public void ARoundSavedAsTheHumanPlayedTheLastCardEndsWithTheHumansWin()
+    {
+        // The human's hand is saved empty while the last card still goes to the pot.
+        TableScene scene = Resume("0,P0,False,@1,P1,False,5c-9d@2,P2,False,3h-4s-6d@3,P3,False,Qc", "P0", "0,8c", "P0");
+
+        Assert.Equal(new[] { 6, -2, -3, -1 }, Scores(scene));
+    }
+
+    [Fact]
     public void ResumingAfterACycleWasWonBringsBackAnEmptyPot()
     {
         TableScene scene = Resume("0,P0,False,2s-5h-9c@1,P1,False,3c-4d@2,P2,False,3h-4s@3,P3,False,3d-4h", "P0", null, "P0");
