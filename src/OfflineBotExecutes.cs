@@ -103,7 +103,7 @@ public class OfflineBotExecutes : OfflineBotUtils
         if(total == 1) {
 			 index = 0;
 		} else {
-			index = UnityEngine.Random.Range(0, total-1);
+			index = UnityEngine.Random.Range(0, total);
 		}
 		List<OfflineCard> _cardReturn = list[index];
 		// The chosen group is taken out of the player's list so it is not led twice.
@@ -261,6 +261,7 @@ public class OfflineBotExecutes : OfflineBotUtils
 				if(UnityEngine.Random.value > 0.5f) {
 					return cardTemp;
 				}
+				cardTemp.Clear();
         	} 
 		}
 		return cardTemp;

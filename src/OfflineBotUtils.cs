@@ -525,8 +525,8 @@ public class OfflineBotUtils
             }
             for (int z = i + 1; z < size; z++)
             {
-                // The chain must hit exactly cardsSize; any rank break, including a duplicate,
-                // abandons this start.
+                // The chain must hit exactly cardsSize; a duplicate is stepped over, and any other
+                // rank break abandons this start.
                 if (list.Count > cardsSize)
                 {
                     break;
@@ -537,7 +537,7 @@ public class OfflineBotUtils
                     list.Add(card);
                     rank = card.getRank();
                 }
-                else
+                else if (card.getRank() != rank)
                 {
                     list.Clear();
                     break;
