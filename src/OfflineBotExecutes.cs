@@ -31,17 +31,17 @@ public class OfflineBotExecutes : OfflineBotUtils
 				if(evalueResult == null) {
 					return sortedCards;
 				}
-				int evalueRank = evalueResult.getHandValueType();
-				if(evalueRank == 0) {
+				int handValueType = evalueResult.getHandValueType();
+				if(handValueType == HandValueType.HIGH_CARD) {
 					return highCardExecute(sortedCards, evalueResult.getSimpleCards(), aggression,  oldPlayer,  actor , nextPlayer.isBao1(), isHasBaoXam);
 				}
-				if(evalueRank == 1) {
+				if(handValueType == HandValueType.ONE_PAIR) {
 					return onePairExecute(sortedCards, evalueResult.getSimpleCards(), aggression,  oldPlayer,  actor, isHasBaoXam);
 				}
-				if(evalueRank == 2) {
+				if(handValueType == HandValueType.THREE_OF_A_KIND) {
 					return oneThreeOfKindExecute(sortedCards, evalueResult.getSimpleCards(), aggression, isHasBaoXam);
 				}
-				if(evalueRank == 3) {
+				if(handValueType == HandValueType.FOUR_OF_A_KIND) {
 					return fourOfKindExecute(sortedCards, evalueResult.getSimpleCards(), aggression, oldPlayer, actor, isHasBaoXam);
 				}	
 			}
@@ -73,21 +73,21 @@ public class OfflineBotExecutes : OfflineBotUtils
 			}
 			
 		}
-		int evalueRank = evalueResult.getHandValueType();
+		int handValueType = evalueResult.getHandValueType();
 		OfflineSimpleCard[] simpleCards = evalueResult.getSimpleCards();
-		if(evalueRank == 0) {
+		if(handValueType == HandValueType.HIGH_CARD) {
 			return highCardExecute(sortedCards, simpleCards, aggression,  oldPlayer,  actor , nextPlayer.isBao1(), isHasBaoXam);
 		}
-		if(evalueRank == 1) {
+		if(handValueType == HandValueType.ONE_PAIR) {
 			return onePairExecute(sortedCards, simpleCards, aggression,  oldPlayer,  actor, isHasBaoXam);
 		}
-		if(evalueRank == 2) {
+		if(handValueType == HandValueType.THREE_OF_A_KIND) {
 			return oneThreeOfKindExecute(sortedCards, simpleCards, aggression, isHasBaoXam);
 		}
-		if(evalueRank == 3) {
+		if(handValueType == HandValueType.FOUR_OF_A_KIND) {
 			return fourOfKindExecute(sortedCards, simpleCards, aggression, oldPlayer, actor, isHasBaoXam);
 		}
-		if(evalueRank == 4) {
+		if(handValueType == HandValueType.STRAIGHT) {
 			return OfflineBotUtils.findStraight(sortedCards, simpleCards, aggression, isHasBaoXam);
 		}
         return new List<OfflineCard>();
@@ -303,7 +303,7 @@ public class OfflineBotExecutes : OfflineBotUtils
 			EvalueResult _ree = HandEvaluator.getEvalueCard(listCardNo2);
 			// The rank 12 card is played when it is one of two cards left or the rest still holds
 			// a set.
-			if(total == 2 || (_ree != null && _ree.getHandValueType() >= 1)) {
+			if(total == 2 || (_ree != null && _ree.getHandValueType() >= HandValueType.ONE_PAIR)) {
 				if(highestCard.getRank() > simpleCards[0].getRank()) {
 					listCardNo2.Clear();
 					listCardNo2.Add(highestCard);

@@ -359,7 +359,7 @@ public class OfflineTable : OfflineBaseTable
             bool isPhatBao1 = false;
             if (evalueResult != null)
             { 
-                if (evalueResult.getHandValueType() == 0 && evalueResult.getSimpleCards().Length == 1)
+                if (evalueResult.getHandValueType() == HandValueType.HIGH_CARD && evalueResult.getSimpleCards().Length == 1)
                 {
                     List<Transform> potList = potUIGrid.GetChildList();
                     if (potList.Count == 1)
@@ -1073,8 +1073,8 @@ public class OfflineTable : OfflineBaseTable
         {
             List<OfflineCard> cards = getMyCardList();
             cards.Sort(new CardCompare());
-            if (evalueResult.getHandValueType() >= 1
-              && evalueResult.getHandValueType() <= 3)
+            if (evalueResult.getHandValueType() >= HandValueType.ONE_PAIR
+              && evalueResult.getHandValueType() <= HandValueType.FOUR_OF_A_KIND)
             {
                 if (card.getRank() > evalueResult.getSimpleCards()[0].getRank())
                 {
@@ -1092,7 +1092,7 @@ public class OfflineTable : OfflineBaseTable
                     }
                 }
             }
-            else if (evalueResult.getHandValueType() == 4)
+            else if (evalueResult.getHandValueType() == HandValueType.STRAIGHT)
             {
                 if (card.getRank() > evalueResult.getSimpleCards()[0].getRank())
                 {
@@ -1110,7 +1110,7 @@ public class OfflineTable : OfflineBaseTable
                     }
                 }
             }
-            else if (evalueResult.getHandValueType() == 0)
+            else if (evalueResult.getHandValueType() == HandValueType.HIGH_CARD)
             {
                 if (evalueResult.getSimpleCards()[0].getRank() == 12)
                 {
