@@ -110,8 +110,6 @@ public class CacheUtils
         try
         {
             string strPlayers = string.Empty;
-            // actorposition is computed but the actorPositon argument is what gets stored.
-            int actorposition = 0;
             if (actor == null)
             {
                 actor = hasTurnPlayers[0];
@@ -130,10 +128,6 @@ public class CacheUtils
                 if (hasTurnPlayers.Contains(player))
                 {
                     strPlayers += getPlayerInfo(player, i) + "@";
-                }
-                if (actor == player)
-                {
-                    actorposition = i;
                 }
             }
             if (evalue != null)

@@ -63,7 +63,6 @@ public class FakeBotExecutes
 				}
                 Dictionary<string, List<OfflineCard>> FinalList = new Dictionary<string, List<OfflineCard>>();
                 List<OfflineCard> listAfterCheck;
-				int totalRamdom = 0;
                 List<OfflineCard> listRemain = new List<OfflineCard>(listMaxCard);
 				// The actor's new hand is the combination plus enough random pooled cards to keep
 				// its card count unchanged.
@@ -74,7 +73,6 @@ public class FakeBotExecutes
 					_cardTemp.Add(listRemain[index]);
 					listRemain.RemoveAt(index);
 				}
-				totalRamdom += total;
 				// If any rebuilt hand is an instant win, the whole rearrangement is dropped before
 				// any player is changed.
 				listAfterCheck = HandEvaluator.checkForWinST(_cardTemp);
@@ -96,7 +94,6 @@ public class FakeBotExecutes
 							_cardTemp.Add(listRemain[index]);
 							listRemain.RemoveAt(index);
 						}
-						totalRamdom += total;
 						listAfterCheck = HandEvaluator.checkForWinST(_cardTemp);
 						if(listAfterCheck != null && listAfterCheck.Count > 0) {
                             return new List<OfflineCard>();

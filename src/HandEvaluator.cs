@@ -419,7 +419,6 @@ public class HandEvaluator
             return list;
         }
 
-        int countDone = 0;
         int countCurrentRank = 1;
 
         OfflineCard card = sortedCards[0];
@@ -439,10 +438,9 @@ public class HandEvaluator
 
                 if (countCurrentRank == 2)
                 {
-                    countDone++;
                     // Resets to 0, so a third matching card starts counting from 1 again.
                     countCurrentRank = 0;
-                    list.AddRange(new List<OfflineCard>(tempList));
+                    list.AddRange(tempList);
                     tempList.Clear();
                 }
             }
@@ -471,7 +469,6 @@ public class HandEvaluator
             return list;
         }
 
-        int countDone = 0;
         int countCurrentRank = 1;
 
         OfflineCard card = sortedCards[0];
@@ -491,9 +488,8 @@ public class HandEvaluator
 
                 if (countCurrentRank == 3)
                 {
-                    countDone++;
                     countCurrentRank = 0;
-                    list.AddRange(new List<OfflineCard>(tempList));
+                    list.AddRange(tempList);
                     tempList.Clear();
                 }
             }

@@ -187,7 +187,7 @@ public class OfflineBotExecutes : OfflineBotUtils
 			bool isDown = false;
 			// The pair is led when the other cards are mostly sets, the pair is low, or its rank
 			// is below the highest remaining card.
-			if((number) >= (cardTempSub2.Count - 1)) {
+			if(number >= cardTempSub2.Count - 1) {
 				isDown = true;
 			}
 			if(cardTemp2[0].getRank() <= 9) {

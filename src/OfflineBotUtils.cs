@@ -95,10 +95,9 @@ public class OfflineBotUtils
         tempList.Sort(new CardCompareA2());
         List<List<OfflineCard>> find6Straight2 = findAllStraightA2(tempList, 7);
 
-        List<List<OfflineCard>> finalList = new List<List<OfflineCard>>();
         // Each merge drops groups from the left list whose ranks match one in the right list, so
         // later kinds win on duplicates.
-        finalList = mergeList(find3Straight, find4Straight);
+        List<List<OfflineCard>> finalList = mergeList(find3Straight, find4Straight);
         finalList = mergeList(finalList, find5Straight);
         finalList = mergeList(finalList, find6Straight);
         finalList = mergeList(finalList, find1SameKind);
@@ -318,7 +317,6 @@ public class OfflineBotUtils
         int rank = baseCard.getRank();
         OfflineCard card;
 
-        List<List<OfflineCard>> groups = new List<List<OfflineCard>>();
         List<OfflineCard> list = new List<OfflineCard>();
 
         for (int i = 0; i < size; i++)
@@ -436,7 +434,6 @@ public class OfflineBotUtils
     /// </summary>
     public static void distrincList(List<List<OfflineCard>> listGroup)
     {
-        int before = listGroup.Count;
         for (int i = 0; i < listGroup.Count - 1; i++)
         {
             List<OfflineCard> list1 = listGroup[i];

@@ -1133,15 +1133,15 @@ public class OfflineTable : OfflineBaseTable
         {
             // The play button is re-validated after every change so it only enables for a legal
             // play against the current hand.
-            playButton.isEnabled = HandEvaluator.checkValid(cardToPlayList, evalueResult, getMyCardList()) ? true : false;
+            playButton.isEnabled = HandEvaluator.checkValid(cardToPlayList, evalueResult, getMyCardList());
         }
     }
 
     public void removeCardToPlay(OfflineCard card)
     {
-        bool removed = cardToPlayList.Remove(card);
+        cardToPlayList.Remove(card);
         if (playButton != null)
-            playButton.isEnabled = HandEvaluator.checkValid(cardToPlayList, evalueResult, getMyCardList()) ? true : false;
+            playButton.isEnabled = HandEvaluator.checkValid(cardToPlayList, evalueResult, getMyCardList());
     }
 
     public void clearCardToPlay()
@@ -1278,9 +1278,8 @@ public class OfflineTable : OfflineBaseTable
     {
         if (GameManager.Instance.Authenticated)
         {
-            long total = 0;
-            total += PlayerPrefs.GetInt(SPConstant.KEY_MOST_PLAY) + 1;
-            PlayerPrefs.SetInt(SPConstant.KEY_MOST_PLAY, int.Parse(string.Empty + total));
+            int total = PlayerPrefs.GetInt(SPConstant.KEY_MOST_PLAY) + 1;
+            PlayerPrefs.SetInt(SPConstant.KEY_MOST_PLAY, total);
             GameManager.Instance.PutScore(total, SPConstant.LEADER_BOARD_MOST_PLAY);
         }
         else

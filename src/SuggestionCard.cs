@@ -189,7 +189,6 @@ public class SuggestionCard
         int n = simpleCards.Length;
 
         int rankLowest = simpleCards[0].getRank();
-        int suitLowest = simpleCards[0].getSuit();
 
         int rankHighest = simpleCards[n - 1].getRank();
         int suitHighest = simpleCards[n - 1].getSuit();
