@@ -54,7 +54,7 @@ public class OfflineTable : OfflineBaseTable
         instance = this;
         totalLose = 0;
         setVolumeIcon();
-        this.deck = new SouthernPoker.OfflineDeck(this);
+        this.deck = new OfflineDeck(this);
         this.potUIGrid = this.potObject.GetComponent<UIGrid>();
 
         // On resume the nicknames and scores are read back from PlayerPrefs using the player
@@ -273,11 +273,11 @@ public class OfflineTable : OfflineBaseTable
             // CompareA2 instead of the default rank order.
             if (simpleCards != null && simpleCards.Length >= 3 && simpleCards[0].getRank() > simpleCards[simpleCards.Length - 1].getRank())
             {
-                potTempUIGrid.onCustomSort = new Comparison<Transform>(CompareA2);
+                potTempUIGrid.onCustomSort = CompareA2;
             }
             else
             {
-                potTempUIGrid.onCustomSort = new Comparison<Transform>(Compare);
+                potTempUIGrid.onCustomSort = Compare;
             }
 
             // Only the previous play stays visible. Older pot cards are hidden, and the last play
@@ -295,8 +295,8 @@ public class OfflineTable : OfflineBaseTable
             for (int i = 0; i < potTempList.Count; ++i)
             {
                 Transform t = potTempList[i];
-                t.GetComponent<SouthernPoker.OfflineCard>().setDepth(1);
-                t.GetComponent<SouthernPoker.OfflineCard>().colorTint(Color.gray);
+                t.GetComponent<OfflineCard>().setDepth(1);
+                t.GetComponent<OfflineCard>().colorTint(Color.gray);
                 potUIGrid.AddChild(t);
             }
             potUIGrid.onCustomSort = oldSort;
@@ -365,7 +365,7 @@ public class OfflineTable : OfflineBaseTable
                     if (potList.Count == 1)
                     {
                         Transform t = potList[0];
-                        SouthernPoker.OfflineCard c = t.GetComponent<SouthernPoker.OfflineCard>();
+                        OfflineCard c = t.GetComponent<OfflineCard>();
                         int lastRank = c.getRank();
                         if (actor.isBao1() && OfflineBotUtils.hasHigherCardRank(prevPlayer.getCardList(), lastRank))
                         {
@@ -937,11 +937,11 @@ public class OfflineTable : OfflineBaseTable
         potTempUIGrid.transform.localScale = SPConstant.GRID_SCALE_2;
         potUIGrid.cellWidth = 40f;
         potTempUIGrid.cellWidth = 40f;
-        potUIGrid.onCustomSort = new Comparison<Transform>(Compare);
-        potUIGrid.onReposition = new UIGrid.OnReposition(OnReposition1);
+        potUIGrid.onCustomSort = Compare;
+        potUIGrid.onReposition = OnReposition1;
         potUIGrid.sorting = UIGrid.Sorting.Custom;
-        potTempUIGrid.onCustomSort = new Comparison<Transform>(Compare);
-        potTempUIGrid.onReposition = new UIGrid.OnReposition(OnReposition2);
+        potTempUIGrid.onCustomSort = Compare;
+        potTempUIGrid.onReposition = OnReposition2;
         potTempUIGrid.sorting = UIGrid.Sorting.Custom;
         print("end deal card");
         MainMenu.actionUtils("dealcard");
