@@ -43,10 +43,10 @@ public class BestCards
         List<OfflineCard> listCard = new List<OfflineCard>();
 		List<OfflineSimpleCard> cards = cardListAll[random.Next(count)];
 		foreach (OfflineSimpleCard card in cards) {
-			OfflineCard _cc =  deck.deal(card.getRank(), card.getSuit());
+			OfflineCard dealt =  deck.deal(card.getRank(), card.getSuit());
 			// A card the deck cannot supply is skipped rather than failing the whole deal.
-			if(_cc == null) continue;
-			listCard.Add(_cc);
+			if(dealt == null) continue;
+			listCard.Add(dealt);
 		}
 		UnityEngine.Debug.Log("Deal card Best card" + message + " found: " + listCard.Count);
 		return listCard;

@@ -211,7 +211,7 @@ public class CacheUtils
     /// Rebuilds hands by dealing the saved cards out of a freshly reset deck, then locks them. A
     /// malformed entry stops the loop; players restored up to then are still returned.
     /// </summary>
-    public static List<OfflinePlayer> getPlayer(OfflinePlayer[] activePlayer, OfflineDeck desk)
+    public static List<OfflinePlayer> getPlayer(OfflinePlayer[] activePlayer, OfflineDeck deck)
     {
         List<OfflinePlayer> list = new List<OfflinePlayer>();
         try
@@ -223,7 +223,7 @@ public class CacheUtils
             }
             Debug.Log("Cache: " + strPlayers);
             string[] players = strPlayers.Split('@');
-            desk.reset();
+            deck.reset();
             foreach (string playerStr in players)
             {
 
@@ -240,7 +240,7 @@ public class CacheUtils
                 Debug.Log("deal from cache - " + nickname + " | player.score: " + player.score);
                 foreach (string strCard in cards)
                 {
-                    player.AddCard(desk.deal(OfflineBaseCard.GetRankBySymbol(strCard[0].ToString()), OfflineBaseCard.GetSuitBySymbol(strCard[1].ToString())));
+                    player.AddCard(deck.deal(OfflineBaseCard.GetRankBySymbol(strCard[0].ToString()), OfflineBaseCard.GetSuitBySymbol(strCard[1].ToString())));
                 }
                 player.lockCards(true);
                 list.Add(player);
@@ -265,10 +265,10 @@ public class CardCompare : IComparer<OfflineCard>
 
     public int Compare(OfflineCard pa, OfflineCard pb)
     {
-        int fg = pa.getRank() - pb.getRank();
-        if (fg != 0)
+        int value = pa.getRank() - pb.getRank();
+        if (value != 0)
         {
-            return fg;
+            return value;
         }
 
         return pa.getSuit() - pb.getSuit();

@@ -61,9 +61,9 @@ public class FakeCards
 		for (int i = 0; i < listStr.Length; i++) 
 		{
 		    // Every entry needs at least two characters; a third character is ignored.
-		    OfflineCard _cc = deck.deal(OfflineBaseCard.GetRankBySymbol( listStr[i][0].ToString()), OfflineBaseCard.GetSuitBySymbol(listStr[i][1].ToString()));
+		    OfflineCard card = deck.deal(OfflineBaseCard.GetRankBySymbol( listStr[i][0].ToString()), OfflineBaseCard.GetSuitBySymbol(listStr[i][1].ToString()));
 			// Whatever deck.deal returns is added unchecked, so the list keeps one entry per code.
-			_returnListCardDeal.Add(_cc);
+			_returnListCardDeal.Add(card);
 		}
 		return _returnListCardDeal;
 	}

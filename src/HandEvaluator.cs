@@ -17,33 +17,33 @@ public class HandEvaluator
         }
 
         // Works on a copy so the player's own hand list is left as it is.
-        List<OfflineCard> list2 = new List<OfflineCard>(myCardList);
+        List<OfflineCard> remainingCards = new List<OfflineCard>(myCardList);
 
         foreach (OfflineCard c in sortedCards)
         {
-            list2.Remove(c);
+            remainingCards.Remove(c);
         }
 
         // remain vse 2
-        bool r = true;
+        bool onlyTwosRemain = true;
 
         // Playing the whole hand leaves nothing, which does not count as leaving only twos.
-        if (list2.Count == 0)
+        if (remainingCards.Count == 0)
         {
-            r = false;
+            onlyTwosRemain = false;
         }
 
         // Rank 12 is the two; the play is refused when every remaining card would be a two.
-        foreach (OfflineCard c in list2)
+        foreach (OfflineCard c in remainingCards)
         {
             if (c.getRank() != 12)
             {
-                r = false;
+                onlyTwosRemain = false;
                 break;
             }
         }
 
-        if (r)
+        if (onlyTwosRemain)
         {
             // ko danh dc
             return false;
@@ -165,15 +165,15 @@ public class HandEvaluator
             }
 
             // Requires the straight found to use every card; a partial run is not a valid play.
-            List<OfflineCard> pp = findStraight(sortedCards);
+            List<OfflineCard> straight = findStraight(sortedCards);
 
-            if (pp != null && pp.Count == n)
+            if (straight != null && straight.Count == n)
             {
                 return new EvalueResult(HandValueType.STRAIGHT, sortedCards);
             }
 
-            pp = findStraightA2(sortedCards);
-            if (pp != null && pp.Count == n)
+            straight = findStraightA2(sortedCards);
+            if (straight != null && straight.Count == n)
             {
                 // Re-sorts by A2 rank so the stored last card is the top of a low straight.
                 sortedCards.Sort(new CardCompareA2());
@@ -190,14 +190,14 @@ public class HandEvaluator
                 return new EvalueResult(HandValueType.FOUR_OF_A_KIND, sortedCards);
             }
 
-            List<OfflineCard> pp = findStraight(sortedCards);
-            if (pp != null && pp.Count == n)
+            List<OfflineCard> straight = findStraight(sortedCards);
+            if (straight != null && straight.Count == n)
             {
                 return new EvalueResult(HandValueType.STRAIGHT, sortedCards);
             }
 
-            pp = findStraightA2(sortedCards);
-            if (pp != null && pp.Count == n)
+            straight = findStraightA2(sortedCards);
+            if (straight != null && straight.Count == n)
             {
                 sortedCards.Sort(new CardCompareA2());
                 return new EvalueResult(HandValueType.STRAIGHT, sortedCards);
@@ -206,14 +206,14 @@ public class HandEvaluator
         else
         {
             // so sanh sanh rong
-            List<OfflineCard> pp = findStraight(sortedCards);
-            if (pp != null && pp.Count == n)
+            List<OfflineCard> straight = findStraight(sortedCards);
+            if (straight != null && straight.Count == n)
             {
                 return new EvalueResult(HandValueType.STRAIGHT, sortedCards);
             }
 
-            pp = findStraightA2(sortedCards);
-            if (pp != null && pp.Count == n)
+            straight = findStraightA2(sortedCards);
+            if (straight != null && straight.Count == n)
             {
                 sortedCards.Sort(new CardCompareA2());
                 return new EvalueResult(HandValueType.STRAIGHT, sortedCards);
@@ -280,8 +280,8 @@ public class HandEvaluator
             return null;
         }
 
-        List<OfflineCard> list1 = new List<OfflineCard>(sortedCards);
-        list1.Sort(new CardCompareA2());
+        List<OfflineCard> sortedA2 = new List<OfflineCard>(sortedCards);
+        sortedA2.Sort(new CardCompareA2());
 
         int pre;
         OfflineCard currentCard;
@@ -292,7 +292,7 @@ public class HandEvaluator
             for (int i = 0; i < n - 2; i++)
             {
                 countStraight = 1;
-                pre = list1[i].getRankA2();
+                pre = sortedA2[i].getRankA2();
 
                 // List is sorted, so once a start rank passes 1 no later start can qualify.
                 if (pre > 1)
@@ -303,7 +303,7 @@ public class HandEvaluator
                 // dem so~ sanh chuoi~
                 for (int j = i + 1; j < n; j++)
                 {
-                    currentCard = list1[j];
+                    currentCard = sortedA2[j];
                     if (currentCard.getRankA2() == pre + 1)
                     {
                         countStraight++;
@@ -323,13 +323,13 @@ public class HandEvaluator
                 {
                     // Second pass repeats the count while collecting the cards of the run found.
                     result.Clear();
-                    result.Add(list1[i]);
+                    result.Add(sortedA2[i]);
                     countStraight = 1;
-                    pre = list1[i].getRankA2();
+                    pre = sortedA2[i].getRankA2();
 
                     for (int j = i + 1; j < n; j++)
                     {
-                        currentCard = list1[j];
+                        currentCard = sortedA2[j];
                         if (currentCard.getRankA2() == pre + 1)
                         {
                             result.Add(currentCard);

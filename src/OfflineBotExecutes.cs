@@ -300,10 +300,10 @@ public class OfflineBotExecutes : OfflineBotUtils
 			}
 		}
 		if(highestCard != null) {
-			EvalueResult _ree = HandEvaluator.getEvalueCard(listCardNo2);
+			EvalueResult evalueNo2 = HandEvaluator.getEvalueCard(listCardNo2);
 			// The rank 12 card is played when it is one of two cards left or the rest still holds
 			// a set.
-			if(total == 2 || (_ree != null && _ree.getHandValueType() >= HandValueType.ONE_PAIR)) {
+			if(total == 2 || (evalueNo2 != null && evalueNo2.getHandValueType() >= HandValueType.ONE_PAIR)) {
 				if(highestCard.getRank() > simpleCards[0].getRank()) {
 					listCardNo2.Clear();
 					listCardNo2.Add(highestCard);

@@ -938,10 +938,10 @@ public class OfflineTable : OfflineBaseTable
         potUIGrid.cellWidth = 40f;
         potTempUIGrid.cellWidth = 40f;
         potUIGrid.onCustomSort = Compare;
-        potUIGrid.onReposition = OnReposition1;
+        potUIGrid.onReposition = OnPotReposition;
         potUIGrid.sorting = UIGrid.Sorting.Custom;
         potTempUIGrid.onCustomSort = Compare;
-        potTempUIGrid.onReposition = OnReposition2;
+        potTempUIGrid.onReposition = OnPotTempReposition;
         potTempUIGrid.sorting = UIGrid.Sorting.Custom;
         print("end deal card");
         MainMenu.actionUtils("dealcard");
@@ -1170,12 +1170,12 @@ public class OfflineTable : OfflineBaseTable
         return comparer.Compare(cardA, cardB);
     }
 
-    void OnReposition2()
+    void OnPotTempReposition()
     {
         OnReposition(potTempUIGrid, 100);
     }
 
-    void OnReposition1()
+    void OnPotReposition()
     {
         OnReposition(potUIGrid, 0);
     }
