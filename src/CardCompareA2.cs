@@ -14,8 +14,6 @@ public class CardCompareA2 : IComparer<OfflineCard>
 
     public int Compare(OfflineCard pa, OfflineCard pb)
     {
-        int value = pa.getRankA2() - pb.getRankA2();
-        if (value != 0) return value;
-        return 0;
+        return pa.getRankA2() - pb.getRankA2();
     }
 }
