@@ -191,7 +191,7 @@ public class OfflineTable : OfflineBaseTable
     //AdMob
     public void HandleAdLoaded(object sender, EventArgs args)
     {
-        MonoBehaviour.print("HandleAdLoaded event received.");
+        print("HandleAdLoaded event received.");
         ChangeAppPos();
     }
 
@@ -202,29 +202,29 @@ public class OfflineTable : OfflineBaseTable
         {
             message = args.Message;
         }
-        MonoBehaviour.print("HandleFailedToReceiveAd event received with message: " + message);
+        print("HandleFailedToReceiveAd event received with message: " + message);
         ShowCustomAds();
     }
 
     public void HandleAdOpened(object sender, EventArgs args)
     {
-        MonoBehaviour.print("HandleAdOpened event received");
+        print("HandleAdOpened event received");
         ChangeAppPos();
     }
 
     void HandleAdClosing(object sender, EventArgs args)
     {
-        MonoBehaviour.print("HandleAdClosing event received");
+        print("HandleAdClosing event received");
     }
 
     public void HandleAdClosed(object sender, EventArgs args)
     {
-        MonoBehaviour.print("HandleAdClosed event received");
+        print("HandleAdClosed event received");
     }
 
     public void HandleAdLeftApplication(object sender, EventArgs args)
     {
-        MonoBehaviour.print("HandleAdLeftApplication event received");
+        print("HandleAdLeftApplication event received");
     }
 
     IEnumerator waitAct()
@@ -630,7 +630,7 @@ public class OfflineTable : OfflineBaseTable
     /// </summary>
     private void resetCycle()
     {
-        MonoBehaviour.print("Reset Cycle");
+        print("Reset Cycle");
         // The four-of-a-kind-on-deuce streak counter restarts at 1 with every cycle.
         is4KindDeuceStreak = false;
         num4KindDeuceStreak = 1;
@@ -658,7 +658,7 @@ public class OfflineTable : OfflineBaseTable
 
     private void endGamePhatXam(OfflinePlayer winner, OfflinePlayer phatXamPlayer)
     {
-        MonoBehaviour.print("-------Game over------------");
+        print("-------Game over------------");
         for (int i = 0; i < activePlayer.Length; ++i)
         {
             OfflinePlayer player = activePlayer[i];
@@ -682,7 +682,7 @@ public class OfflineTable : OfflineBaseTable
             {
                 totalLose++;
             }
-            MonoBehaviour.print(p.name + " |stt: " + (i + 1));
+            print(p.name + " |stt: " + (i + 1));
         }
         PostToMostPlay();
     }
@@ -692,7 +692,7 @@ public class OfflineTable : OfflineBaseTable
     /// </summary>
     private void endGame(OfflinePlayer winner, OfflinePlayer phatBao1Player, bool isWinST = false)
     {
-        MonoBehaviour.print("-------Game over------------");
+        print("-------Game over------------");
         for (int i = 0; i < activePlayer.Length; ++i)
         {
             OfflinePlayer player = activePlayer[i];
@@ -719,14 +719,14 @@ public class OfflineTable : OfflineBaseTable
             {
                 totalLose++;
             }
-            MonoBehaviour.print(p.name + " |stt: " + (i + 1));
+            print(p.name + " |stt: " + (i + 1));
         }
         PostToMostPlay();
     }
 
     private void endGameThangXam(OfflinePlayer winner)
     {
-        MonoBehaviour.print("-------Game over------------");
+        print("-------Game over------------");
         for (int i = 0; i < activePlayer.Length; ++i)
         {
             OfflinePlayer player = activePlayer[i];
@@ -747,7 +747,7 @@ public class OfflineTable : OfflineBaseTable
             {
                 totalLose++;
             }
-            MonoBehaviour.print(p.name + " |stt: " + (i + 1));
+            print(p.name + " |stt: " + (i + 1));
         }
         PostToMostPlay();
     }
