@@ -39,21 +39,21 @@ public class FakeBotExecutes
 		// Play sizes of one or two need a same-rank set, three may be either kind with a coin
 		// flip, and four or more need a straight.
 		if(forceFourOfKind) {
-			_cardFake = getCardFake(new List<OfflineCard>(listMaxCard), 4, false);
+			_cardFake = getCardFake(listMaxCard, 4, false);
 		} else if(totalCard <= 2) {
-			_cardFake = getCardFake(new List<OfflineCard>(listMaxCard), totalCard, false);
+			_cardFake = getCardFake(listMaxCard, totalCard, false);
         } else if (totalCard < 4)
         {
 				bool isStraight = UnityEngine.Random.value > 0.5f;
-				_cardFake = getCardFake(new List<OfflineCard>(listMaxCard), totalCard, isStraight);
+				_cardFake = getCardFake(listMaxCard, totalCard, isStraight);
 				if(_cardFake == null || _cardFake.Count < 1)
 				{
-					_cardFake = getCardFake(new List<OfflineCard>(listMaxCard), totalCard, !isStraight);
+					_cardFake = getCardFake(listMaxCard, totalCard, !isStraight);
 				}
               
             
         } else {
-			_cardFake = getCardFake(new List<OfflineCard>(listMaxCard), totalCard, true);
+			_cardFake = getCardFake(listMaxCard, totalCard, true);
 		}
 		if(_cardFake != null && _cardFake.Count > 0) {
 			// The found combination must fit within the size being played.
